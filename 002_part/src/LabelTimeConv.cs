@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class LabelTimeConv {
+	public static void conv( UILabel label, float time ) {
+		if( label == null ) {
+			return;
+		}
+		
+		int sec  = (int)time / 60;
+		int min = (int)time % 60;
+		int digit = (int)time;
+		float digit_float = time - digit;
+		digit_float += min;
+		string str = string.Format( "{0:00}:{1:00.00}", sec, digit_float );
+		label.text = str;
+	}
+}

@@ -1,0 +1,64 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Shared helpers for lines shaped as "[Tag]value".
+/// </summary>
+public abstract class LoaderBase : MonoBehaviour
+{
+
+	public static string getTag( string text )
+	{
+		int tsCode = text.IndexOf( "[" ) + 1;
+		int tsCode2 = text.IndexOf( "]" );
+		// Text between the first "[" and first "]"; a line without "]" makes Substring throw.
+		string tag = text.Substring( tsCode, tsCode2 - tsCode );
+		return tag;
+	}
+	
+
+	public static string getValueString( string text )
+	{
+		// Everything after the first "]"; a trailing '\r' stays in the value.
+		int tsCode = text.IndexOf( "]" ) + 1;
+		string value = text.Substring( tsCode, text.Length - tsCode );
+		return value;
+	}
+
+	public static int getValueInt( string text )
+	{
+		string value = getValueString( text );
+		return int.Parse( value );
+	}
+
+	public static float getValueFloat( string text )
+	{
+		string value = getValueString( text );
+		// Parses using the current culture's number format.
+		return float.Parse( value );
+	}
+
+
+	public static bool getValueBool( string text )
+	{
+		string value = getValueString( text );
+		return bool.Parse( value );
+	}
+
+
+	public static Color getValueColor( string text )
+	{
+		string value = getValueString( text );
+		// Needs four comma-separated components in the order r, g, b, a.
+		string[] rgba = value.Split( ',' );
+		return new Color()
+				{
+						r = float.Parse( rgba[0] ),
+						g = float.Parse( rgba[1] ),
+						b = float.Parse( rgba[2] ),
+						a = float.Parse( rgba[3] ),
+				};
+	}
+
+
+}

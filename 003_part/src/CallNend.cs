@@ -1,0 +1,6 @@
+/// <summary>
+/// Empty class, kept so code that names it still compiles.
+/// </summary>
+public class CallNend
+{
+}
