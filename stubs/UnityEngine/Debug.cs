@@ -1,0 +1,20 @@
+// Stand-in for the Unity engine (UnityEngine): Debug, printing to the console (stdout). The player
+// counts as a development build.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static bool isDebugBuild { get { return true; } }
+
+		public static void Log(object message) { Console.WriteLine(message); }
+		public static void Log(object message, Object context) { Log(message); }
+		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
+		public static void LogWarning(object message, Object context) { LogWarning(message); }
+		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
+		public static void LogError(object message, Object context) { LogError(message); }
+
+		public static void DrawLine(Vector3 start, Vector3 end, Color color) {}
+	}
+}
