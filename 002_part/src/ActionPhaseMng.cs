@@ -74,7 +74,7 @@ public class ActionPhaseMng : MonoBehaviour
 		m_phase.Add (gameObject.AddComponent<MixModePhaseInfo>());
 		
 		// Outside practice, a remix whose info has not been set shows the info phase before start.
-		if(ActionManager.mixmode == true && ActionManager.mixmodeType != MixModeParam.MODE.practice)
+		if(ActionManager.mixmode == true && ActionManager.mixmodeType != ActionManager.eMixModeType.Play)
 		{
 			//mixmodeは情報が設定されていない場合遷移
 			if(MixModeParam.instance != null && MixModeParam.instance.selectData.infoSettingFlag == false)

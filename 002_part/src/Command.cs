@@ -258,7 +258,7 @@ public class Command : MonoBehaviour
 				insitant_param.index = m_cmdIndex;
 				insitant_param.act = action.Type;
 				insitant_param.m_startRootAngle = transform.localRotation.eulerAngles.y;
-				if( type == eAct.Touch || type == eAct.Press ) {
+				if( type == eAct.Tap || type == eAct.Press ) {
 					insitant_param.greatMinTime = m_touchGreatMinTime;
 					insitant_param.greatMaxTime = m_touchGreatMaxTime;
 					insitant_param.goodMinTime	= m_touchGoodMinTime;

@@ -42,7 +42,7 @@ public class DebugMenuFileRW : DebugMenuBase
 
 	public override void draw()
 	{
-		drawItemCenterOnly((int)eItem.OutText, string.Empty, eItemType.NOTCENTER);
+		drawItemCenterOnly((int)eItem.OutText, string.Empty, eItemType.TextField);
 		drawItemCenterOnly((int)eItem.Write, "Write");
 		drawItemCenterOnly((int)eItem.Read, "Read");
 		drawItemCenterOnly((int)eItem.Text, text_);

@@ -50,7 +50,7 @@ public class DebugMenuGameObject : DebugMenuBase
 
 	public override void draw()
 	{
-		drawItemCenterOnly((int)eItem.Name, string.Empty, eItemType.NOTCENTER);
+		drawItemCenterOnly((int)eItem.Name, string.Empty, eItemType.TextField);
 		drawItemCenterOnly((int)eItem.Find, "Find");
 		if(currentObj_ == null){
 			return;

@@ -77,37 +77,37 @@ public class DebugMenuPayment : DebugMenuBase
 
 		// レシートを渡してビリングに接続.
 		if(CallPayment.requestPaymentWithReceiptCheck(productID_, true)){
-			// This waits one frame at a time until the status leaves NONE; there is no timeout.
-			while(CallPayment.getRequestStatus() == CallPayment.eRequestStatus.NONE){
+			// This waits one frame at a time until the status leaves Wait; there is no timeout.
+			while(CallPayment.getRequestStatus() == CallPayment.eRequestStatus.Wait){
 				yield return 0;
 			}
-			if(CallPayment.getErrorCode() != CallPayment.eError.NONE){
+			if(CallPayment.getErrorCode() != CallPayment.eError.None){
 				Debug.LogWarning("Payment Error : "+CallPayment.getErrorCode());
 			}
 		}
 		// 成功か + レシート取得成功.
-		if(CallPayment.getRequestStatus() == CallPayment.eRequestStatus.SUCCESS){
+		if(CallPayment.getRequestStatus() == CallPayment.eRequestStatus.Complete){
 			bool isError = false;
 			// レシート取得成功.
 			var receipt = CallPayment.getReceipt();
-			// A success without a receipt is reported as an UNKNOWN error.
+			// A success without a receipt is reported as an Unknown error.
 			if(receipt == null){
 				Debug.LogWarning("Receipt NULL!!!");
 				isError = true;
 			}
 			if(!isError){
 				// 完了メッセージ描画.
-				PaymentUtility.showCompleteAlertView(msgRes_, CallPayment.eRequestStatus.SUCCESS);
+				PaymentUtility.showCompleteAlertView(msgRes_, CallPayment.eRequestStatus.Complete);
 			}
 			if(isError){
 				Debug.LogWarning("Buy Load Miss!!!");
-				PaymentUtility.showErrorAlertView(msgRes_, CallPayment.eError.UNKNOWN);
+				PaymentUtility.showErrorAlertView(msgRes_, CallPayment.eError.Unknown);
 			}
 		// リストア成功.
-		}else if(CallPayment.getRequestStatus() == CallPayment.eRequestStatus.RESTORE){
+		}else if(CallPayment.getRequestStatus() == CallPayment.eRequestStatus.Restore){
 			// 完了メッセージ描画.
-			PaymentUtility.showCompleteAlertView(msgRes_, CallPayment.eRequestStatus.RESTORE);
-		}else if(CallPayment.getRequestStatus() == CallPayment.eRequestStatus.ERROR){
+			PaymentUtility.showCompleteAlertView(msgRes_, CallPayment.eRequestStatus.Restore);
+		}else if(CallPayment.getRequestStatus() == CallPayment.eRequestStatus.Error){
 			PaymentUtility.showErrorAlertView(msgRes_, CallPayment.getErrorCode());
 		}
 
@@ -121,15 +121,15 @@ public class DebugMenuPayment : DebugMenuBase
 
 		// リストアのリクエスト.
 		if(CallPayment.requestRestore()){
-			while(CallPayment.getRequestStatus() == CallPayment.eRequestStatus.NONE){
+			while(CallPayment.getRequestStatus() == CallPayment.eRequestStatus.Wait){
 				yield return 0;
 			}
-			if(CallPayment.getErrorCode() != CallPayment.eError.NONE){
+			if(CallPayment.getErrorCode() != CallPayment.eError.None){
 				Debug.LogWarning("Restore Error : "+CallPayment.getErrorCode());
 			}
 		}
 		// リストア成功.
-		if(CallPayment.getRequestStatus() == CallPayment.eRequestStatus.RESTORE){
+		if(CallPayment.getRequestStatus() == CallPayment.eRequestStatus.Restore){
 			// リストア情報の取得.
 			var count = CallPayment.getPurchaseHistoryCount();
 			Debug.Log("History Count : "+count);
@@ -149,7 +149,7 @@ public class DebugMenuPayment : DebugMenuBase
 				}
 			}
 			// 完了メッセージ描画.
-			PaymentUtility.showCompleteAlertView(msgRes_, CallPayment.eRequestStatus.RESTORE);
+			PaymentUtility.showCompleteAlertView(msgRes_, CallPayment.eRequestStatus.Restore);
 		}else{
 			PaymentUtility.showErrorAlertView(msgRes_, CallPayment.getErrorCode());
 		}
@@ -166,7 +166,7 @@ public class DebugMenuPayment : DebugMenuBase
 		if(bLoading_){
 			drawItemCenterOnly((int)eItem.ProductID, "Requesting");
 		}else{
-			drawItemCenterOnly((int)eItem.ProductID, string.Empty, eItemType.NOTCENTER);
+			drawItemCenterOnly((int)eItem.ProductID, string.Empty, eItemType.TextField);
 			drawItemCenterOnly((int)eItem.Buy, "Buy");
 			drawItemCenterOnly((int)eItem.Restore, "Restore");
 			drawItem((int)eItem.Index, "Bit : "+((SavePaymentData.eBit)index_));

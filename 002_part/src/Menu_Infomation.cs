@@ -64,7 +64,7 @@ public class Menu_Infomation : MenuBase {
 		{
 		case "Button_back":
 			playDecideSE();
-			yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( MenuBase.eMenu.Option ) );
+			yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( eMenu.Option ) );
 			break;
 		}
 	}

@@ -125,26 +125,26 @@ public class Menu_LevelSelect : MenuBase
 				// The chosen level is written to the shared music info before switching to the
 				// game menu, which reads it from there.
 				dataBase_.musicInfo.level = eLevel.Easy;
-				yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( MenuBase.eMenu.Game ) );
+				yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( eMenu.Game ) );
 				break;
 			case "Button_Normal":
 				playDecideSE();
 				dataBase_.musicInfo.level = eLevel.Normal;
-				yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( MenuBase.eMenu.Game ) );
+				yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( eMenu.Game ) );
 				break;
 			case "Button_Hard":
 				playDecideSE();
 				dataBase_.musicInfo.level = eLevel.Hard;
-				yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( MenuBase.eMenu.Game ) );
+				yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( eMenu.Game ) );
 				break;
 			case "Button_Extra":
 				playDecideSE();
 				dataBase_.musicInfo.level = eLevel.Extra;
-				yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( MenuBase.eMenu.Game ) );
+				yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( eMenu.Game ) );
 				break;
 			case "Button_back":
 				playCancelSE();
-				yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( MenuBase.eMenu.SoundSelect ) );
+				yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( eMenu.SoundSelect ) );
 				break;
 		}
 	}

@@ -280,7 +280,7 @@ public class Menu_MixModeBPM : MenuBase{
 					BpmBgmPlayer.instance.Stop();
 					Sound.Instance.pauseBgm( false );
 					playDecideSE();
-					yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( MenuBase.eMenu.MixModeEditSelect ) );
+					yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( eMenu.MixModeEditSelect ) );
 				}break;
 			case "Button_back":
 				{
@@ -300,7 +300,7 @@ public class Menu_MixModeBPM : MenuBase{
 						Sound.Instance.pauseBgm( false );
 						playCancelSE();
 						MixModeParam.instance.MusicBpm = m_prevBpm;
-						yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( MenuBase.eMenu.MixModeEditSelect ) );
+						yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( eMenu.MixModeEditSelect ) );
 					}
 				} break;
 		}
@@ -326,13 +326,13 @@ public class Menu_MixModeBPM : MenuBase{
 		case "Button_save":
 			playDecideSE();
 			MixModeParam.instance.saveFileData();
-			yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( MenuBase.eMenu.MixModeEditSelect ) );
+			yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( eMenu.MixModeEditSelect ) );
 			break;
 		case "Button_nosave":
 			playDecideSE();
 			// Not saving brings back the BPM from entry, throwing away the change.
 			MixModeParam.instance.MusicBpm = m_prevBpm;
-			yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( MenuBase.eMenu.MixModeEditSelect ) );
+			yield return CoroutinePlayer.Instance.StartCoroutine( startNextMenu( eMenu.MixModeEditSelect ) );
 			break;
 		}
 		yield break;

@@ -90,10 +90,10 @@ public class Menu_MixModePlay : MenuBase
 	{
 		if(ActionPhaseMng.instatnce != null)
 		{
-			// Overlay toggling is only handled during the Action or None phases, so result and
+			// Overlay toggling is only handled during the Action or Invalid phases, so result and
 			// save screens ignore touches.
 			if(ActionPhaseMng.instatnce.Type() == PhaseBase.Kind.Action ||
-			   ActionPhaseMng.instatnce.Type() == PhaseBase.Kind.None)
+			   ActionPhaseMng.instatnce.Type() == PhaseBase.Kind.Invalid)
 			{ 
 				m_editFrame.update();
 				// While the exit dialog is shown, touches go to the dialog instead of toggling the

@@ -97,7 +97,7 @@ public class PhaseAction : PhaseBase
 		
 		
 		//mixmodeなら成功判定にいく
-		if(ActionManager.mixmodeType == MixModeParam.MODE.practice)
+		if(ActionManager.mixmodeType == ActionManager.eMixModeType.Play)
 		{
 			NextPhase(Kind.ResultSuccess);
 		}

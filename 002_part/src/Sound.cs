@@ -15,6 +15,7 @@ public class Sound : MonoBehaviour {
 		BGM_ACT_000,
 		BGM_ACT_001,
 		BGM_ACT_002,
+		FREE_RECORDING_C,
 	};
 
 	// SE Index 

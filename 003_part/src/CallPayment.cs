@@ -20,6 +20,12 @@ public class CallPayment
         PaymentInvalid,
         PaymentNotAllowed,
         ReceiptInvalid,
+        READ_PLAYSTORE,
+        SETUP_NOT_COMPLETE,
+        OLD_OS,
+        NOT_AVAILABLE,
+        REQUIEST_STATUS,
+        SET_ERROE,
     };
 
     public enum eRequestStatus
@@ -31,6 +37,8 @@ public class CallPayment
         Complete,
         Restore,
         Error,
+        BUY_GOLD_COMPLETE,
+        BUY_SKIP_COMPLETE,
     };
 
     /// <summary>
