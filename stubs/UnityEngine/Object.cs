@@ -123,7 +123,7 @@ namespace UnityEngine
 		{
 			m_destroyed = true;
 			GameObject go = this as GameObject;
-			if (go != null) foreach (Component c in go.m_components) c.m_destroyed = true;
+			if ((object)go != null) foreach (Component c in go.m_components) c.m_destroyed = true;
 		}
 
 		// PlayerLoop.Reset: every object is forgotten at once, without calling scripts.
