@@ -950,6 +950,7 @@ public class MixModeParam
     public bool deleteMusicFile(FileList.Data data)
     {
         MusicFileName = data.m_name;
+        selectData.defaultSettingFlag = data.m_defaultFlag;
         if (loaderMusicString())
         {
             string path = dataPath() + convEditFileName + EXTENSION;
