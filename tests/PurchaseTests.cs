@@ -19,6 +19,11 @@ public class PurchaseTests
 		Assert.False(payment.isBuy(eMusic.Sound002));
 		Assert.False(payment.isBuy(eMusic.Sound003));
 		Assert.True(payment.isBuy(eMusic.tutorial));
+		Assert.True(payment.isBuy(eMusic.Sound001));
+
+		// Song 1 is free: choosing it opens level select, not the purchase dialog.
+		Scene.Press(Scene.Open<Menu_SoundSelect>(eMenu.SoundSelect), "Button_music0");
+		Assert.NotNull(GameObject.FindGameObjectWithTag("MenuRoot").GetComponentInChildren<Menu_LevelSelect>());
 	}
 
 	[Fact]

@@ -144,8 +144,8 @@ public class DebugMenuPayment : DebugMenuBase
 						saveData_.getPaymentData().saveBuy(iNum, true);
 					}
 				}else if(productID == PaymentParameter.MixModeProductID){
-					// The mix-mode product is recorded under eBit.Max.
-					saveData_.getPaymentData().saveBuy(SavePaymentData.eBit.Max, true);
+					// The mix-mode product is recorded under eBit.MixMode.
+					saveData_.getPaymentData().saveBuy(SavePaymentData.eBit.MixMode, true);
 				}
 			}
 			// 完了メッセージ描画.

@@ -43,9 +43,10 @@ public class SavePaymentData
     {
         if (music == eMusic.Invalid ||
             music == eMusic.Max     ||
-            music == eMusic.tutorial)
+            music == eMusic.tutorial ||
+            music == eMusic.Sound001)
         {
-            // Invalid, Max and tutorial always count as owned.
+            // Invalid, Max, tutorial and the free song Sound001 always count as owned.
             return true;
         }
         return bitmap_.getFlg((int)music);
