@@ -30,7 +30,7 @@ public static class Program
 					PlayerLoop.Step();
 					break;
 				case "button":
-					click(words[1]);
+					click(words[1], words.Length > 2 ? words[2] : null);
 					PlayerLoop.Step();
 					break;
 				case "back":
@@ -125,8 +125,10 @@ public static class Program
 		return list;
 	}
 
-	// A touch on a button, as NGUI does: OnClick goes to the touched object.
-	static void click(string name)
+	// A touch on a button, as NGUI does: OnClick goes to the touched object. With no such button on
+	// screen (the prefabs are blank), the button's UIButtonMessage is done here: the message "button"
+	// with an object of that name goes to TARGET, or else to the current menu.
+	static void click(string name, string target)
 	{
 		foreach (UnityEngine.Object found in UnityEngine.Object.FindObjectsOfType(typeof(UIButton)))
 		{
@@ -137,7 +139,16 @@ public static class Program
 				return;
 			}
 		}
-		Console.WriteLine("no button " + name + " on screen");
+		GameObject root = GameObject.FindGameObjectWithTag("MenuRoot");
+		MenuBase menu = root ? root.GetComponentInChildren<MenuBase>() : null;
+		GameObject to = target != null ? GameObject.Find(target) : (menu ? menu.gameObject : null);
+		if (!to)
+		{
+			Console.WriteLine("no button " + name + " on screen, and no " + (target ?? "menu") + " to send it to");
+			return;
+		}
+		to.SendMessage("button", new GameObject(name));
+		Console.WriteLine("button " + name + " sent to " + to.name);
 	}
 
 	static float number(string word)
