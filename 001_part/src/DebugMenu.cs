@@ -162,10 +162,11 @@ public class DebugMenu : MonoBehaviour
 
 	/// <summary>
 	/// Puts the shared GUISkin asset's font sizes back, because the scaled values would otherwise
-	/// persist on the asset.
+	/// persist on the asset. Only the instance that stored them does so.
 	/// </summary>
 	void OnDestroy()
 	{
+		if (DebugMenu.instance != this) return;
 		Skin.button.fontSize = (int)(this.initButtonFontSize_);
 		Skin.box.fontSize = (int)(this.initBoxFontSize_);
 	}
@@ -215,12 +216,15 @@ public class DebugMenu : MonoBehaviour
 		}
 
 		// floor buttons
-		foreach (DebugMenuBase child in this.currentMenu_.getMenus())
+		if (currentMenu_ != null)
 		{
-			if (GUILayout.Button(child.getMenuName(), this.Skin.button, this.tmpOptions_))
+			foreach (DebugMenuBase child in this.currentMenu_.getMenus())
 			{
-				this.currentMenu_ = child;
-				break;
+				if (GUILayout.Button(child.getMenuName(), this.Skin.button, this.tmpOptions_))
+				{
+					this.currentMenu_ = child;
+					break;
+				}
 			}
 		}
 
@@ -245,7 +249,7 @@ public class DebugMenu : MonoBehaviour
 		this.OptionMenu.scrollPos_ = GUILayout.BeginScrollView(this.OptionMenu.scrollPos_, this.Skin.scrollView);
 
 		// A root menu has no parent, so "None" is shown as a plain box instead of a back button.
-		DebugMenuBase parent = this.currentMenu_.getParent();
+		DebugMenuBase parent = this.currentMenu_ != null ? this.currentMenu_.getParent() : null;
 
 		if (parent != null)
 		{

@@ -358,16 +358,16 @@ public abstract class DebugMenuBase : MonoBehaviour
 				string tmp;
 
 				// A non-empty text acts as a fixed prefix. The field shows prefix plus the typed
-				// text, and only the typed part is stored. If the edit cuts into the prefix, the
-				// input is reset to the prefix, which clears the stored text.
+				// text, and only the typed part is stored. If the edit cuts into or changes the prefix,
+				// the input is reset to the prefix, which clears the stored text.
 				if (text.Length > 0)
 				{
 					tmp = GUILayout.TextField(text + this.buttonInfos_[itemID].Text, this.menu_.Skin.textField, this.centerBtnOptions_);
-					if (tmp.Length < text.Length)
+					if (!tmp.StartsWith(text))
 					{
 						tmp = text;
 					}
-					this.buttonInfos_[itemID].Text = tmp.Replace(text, "");
+					this.buttonInfos_[itemID].Text = tmp.Substring(text.Length);
 				}
 				else
 				{
