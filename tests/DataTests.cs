@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -104,7 +106,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void UnknownChartTagThrows()
+	public void BrokenChartThrowsOrEndsWithTheFile()
 	{
 		string data = Scene.Boot();
 		string path = ActionLoader.ResourcePath;
@@ -112,16 +114,95 @@ public class DataTests
 		File.WriteAllText(Path.Combine(data, "Sound001", "Sound001_Easy.txt"), "[Name]Bad\n[Colour]1\n[Action]\n[/Action]\n");
 		File.WriteAllText(Path.Combine(data, "Sound001", "Sound001_Normal.txt"),
 			"[Name]Bad\n[Action]\n[Type]3\n[Command]\n[Type]0\n[Colour]1\n[/Command]\n[/Action]\n");
+		File.WriteAllText(Path.Combine(data, "Sound001", "Sound001_Hard.txt"), "[Name]Open\n[Action]\n[Type]3\n[Command]\n[Type]0\n[/Command]\n");
 		try
 		{
 			// A Resources path that leads to the test's own folder.
 			ActionLoader.ResourcePath = Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "Resources"), data) + "/";
 			Assert.Throws<KeyNotFoundException>(() => ActionLoader.load(eMusic.Sound001, eLevel.Easy));
 			Assert.Throws<KeyNotFoundException>(() => ActionLoader.load(eMusic.Sound001, eLevel.Normal));
+			loads(() => ActionLoader.load(eMusic.Sound001, eLevel.Hard));
+			Assert.Single(Assert.Single(ActionLoader.getLoadData()).CommandList);
 		}
 		finally
 		{
 			ActionLoader.ResourcePath = path;
+		}
+	}
+
+	// A Resources path, relative to the folder that the loader reads, that leads to the file.
+	static string written(string data, string folder, string name, string text)
+	{
+		File.WriteAllText(Path.Combine(data, name + ".txt"), text);
+		return Path.GetRelativePath(Path.Combine(AppContext.BaseDirectory, "Resources", folder), data) + "/" + name;
+	}
+
+	// On a worker, so that a loader that never ends fails the test instead of hanging it.
+	static void loads(Action load)
+	{
+		Assert.True(Task.Run(load).Wait(10000), "the load did not end");
+	}
+
+	[Fact]
+	public void UnclosedLightBlockEndsWithTheFile()
+	{
+		string data = Scene.Boot();
+		string light = "[Intensity]1.0\n[RGBA]1,1,1,1\n[Prod]\n[Min]4\n[Max]8\n[Interval]0.5\n[Anime]true\n";
+		loads(() => LightProductionLoader.load(written(data, "Light", "prod", light + "[Color]\n[Intensity]1.2\n[RGBA]1,1,1,1\n[/Color]\n")));
+		Assert.Single(Assert.Single(LightProductionLoader.getData()).ColorList);
+		loads(() => LightProductionLoader.load(written(data, "Light", "spot", light + "[SpotColor]\n[RGBA]1,0,0,1\n")));
+		Assert.Empty(LightProductionLoader.getData());
+	}
+
+	[Fact]
+	public void CrLfFileWithBlankLinesLoads()
+	{
+		string data = Scene.Boot();
+		LightProductionLoader.load(written(data, "Light", "crlf",
+			"[Intensity]1.0\r\n[RGBA]1,1,1,1\r\n\r\n[Prod]\r\n[Min]4\r\n[Max]8\r\n[Interval]0.5\r\n[Anime]false\r\n\r\n[Color]\r\n[Intensity]1.2\r\n[RGBA]1,1,1,1\r\n[/Color]\r\n[/Prod]\r\n"));
+		Assert.Equal(8.0f, Assert.Single(LightProductionLoader.getData()).Max);
+	}
+
+	[Fact]
+	public void NumbersReadTheSameInEveryCulture()
+	{
+		Scene.Boot();
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			LightProductionLoader.load("sound002");
+			Assert.Equal(1.0f, LightProductionLoader.getDefaultLight().Intensity);
+			Assert.Equal(0.5f, LightProductionLoader.getData()[0].Interval);
+			Lyrics.load("sound002");
+			Assert.Equal(5.0f, Lyrics.getLyricsData()[0].Time);
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
+		}
+	}
+
+	[Fact]
+	public void NextSongOnTheSameVoiceSpeaksFromItsStart()
+	{
+		Scene.Boot();
+		ActionManager.mixmode = false;
+		GameObject timer = new GameObject("ActionGameTime");
+		timer.AddComponent<GUIText>();
+		timer.AddComponent<ActionGameTime>();
+		Voice voice = new GameObject("Voice").AddComponent<Voice>();
+		for (int song = 0; song < 2; song++)
+		{
+			// As ActionManager and PhaseStart do for each song, and ActionManager.OnDisable after it.
+			voice.loadMusicVoiceData("sound002");
+			voice.startMusicVoice();
+			GlobalActionGameTimer.clear(0.0f);
+			GlobalActionGameTimer.pause(false);
+			PlayerLoop.Run(4.5f);
+			Assert.Contains(Sound.Instance.GetComponents<AudioSource>(), s => s.isPlaying && s.clip.name == Sound.eSe.Voice_F_K_00.ToString());
+			voice.stopMusicVoice();
+			GlobalActionGameTimer.clear(0.0f);
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 using Xunit;
 
 public class MenuTests
@@ -14,5 +15,18 @@ public class MenuTests
 			Assert.Equal(menu, Menu.getMenuType(name));
 		}
 		Assert.Equal(eMenu.Invalid, Menu.getMenuType("Menu_Nothing"));
+	}
+
+	[Fact]
+	public void BgmStartedWhileTheLastFadesKeepsPlaying()
+	{
+		Scene.Boot();
+		Sound.Instance.playBgm(Sound.eBgm.BGM001, true);
+		PlayerLoop.Run(1.0f);
+		Sound.Instance.playBgm(Sound.eBgm.BGM002, true);
+		PlayerLoop.Step();
+		Sound.Instance.playBgm(Sound.eBgm.BGM003, true);
+		PlayerLoop.Run(1.0f);
+		Assert.Contains(Sound.Instance.GetComponents<AudioSource>(), s => s.isPlaying && s.clip.name == Sound.eBgm.BGM003.ToString());
 	}
 }

@@ -147,7 +147,7 @@ public class ActionCharacter : MonoBehaviour {
 		if (g_instatnce == null){
 			g_instatnce = this;
 		}else{
-			Destroy(g_instatnce);
+			Destroy(this);
 		}
 	}
 

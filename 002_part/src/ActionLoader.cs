@@ -132,10 +132,11 @@ public class ActionLoader : LoaderBase
 		// after that line.
 		int actionBeginIndex = loadMakeData(ta);
 		loadActionData(ta, actionBeginIndex);
+		Destroy(ta);
 	}
 	private static int loadMakeData(TextAsset ta)
 	{
-		string[] texts = ta.text.Split('\n');
+		string[] texts = ta.text.Replace("\r", "").Split('\n');
 
 		for(int i = 0;i < texts.Length; i++)
 		{
@@ -199,7 +200,7 @@ public class ActionLoader : LoaderBase
 
 		tmpActData_.init();
 
-		string[] texts = ta.text.Split('\n');
+		string[] texts = ta.text.Replace("\r", "").Split('\n');
 
 		for(int i = beginIndex+1;i < texts.Length; i++ )
 		{
@@ -334,8 +335,9 @@ public class ActionLoader : LoaderBase
 			}
 		}
 
+		// A missing /Action ends the caller's loop at the end of the file.
 		Debug.LogError ("Invalid Data!!");
-		return 0;
+		return texts.Length;
 	}
 
 }

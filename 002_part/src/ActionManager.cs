@@ -49,6 +49,7 @@ public class ActionManager : MonoBehaviour
 		if(music_name==String.Empty){
 			//空の場合は楽曲ファイルから作る
 			level=eLevel.Hard;
+			type=eMusic.Sound001;
 			music_name=Music.getMusicFileName(eMusic.Sound001,level);
 			load_filename=Music.getMusicFileName(eMusic.Sound001);
 			MyDebugLog.LogWarning("class ActionManager:Music dummy file name "+music_name);
@@ -84,6 +85,7 @@ public class ActionManager : MonoBehaviour
 			// random.Next(2) yields 0 or 1, so the folder is "MixMode001" or "MixMode002".
 			string mix_folder = "MixMode" + (random.Next(2) + 1).ToString("D3");
 			MyDebugLog.Log(mix_folder);
+			m_musicName=mix_folder;
 			LightProductionLoader.load(mix_folder);
 		
 	       	if (MessageResource.Instance!=null)
@@ -143,12 +145,8 @@ public class ActionManager : MonoBehaviour
 		if( !mixmode ){
  	       Comment.Instance.loadMusicCommentData(m_musicName);
 		}else{
-			// A new random draw is made here, so the comment folder can differ from the light and
-			// lyric folder chosen in Awake.
-			System.Random random = new System.Random();
-			
-			string mix_folder = "MixMode" + (random.Next(2) + 1).ToString("D3");
-		    Comment.Instance.loadMusicCommentData(mix_folder);
+			// The folder chosen in Awake, so comments match the lights and lyrics.
+		    Comment.Instance.loadMusicCommentData(m_musicName);
 		}
 		
 		//歌声データを読み込み

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 // アクション音ズレ補正パラメータ
 public class CompensationParam
@@ -34,12 +35,13 @@ public class ActionRhyhmCompensation
 			pos+=1; //","による項目分
 			// 補正
 			string time = line.Substring(pos);
-			param.time = float.Parse(time);
+			param.time = float.Parse(time, CultureInfo.InvariantCulture);
 			pos+=1; //","による項目分
 			
 			MyDebugLog.Log( param.index + ":" + param.time );
 			g_list.Add(param);
 		}
+		Object.Destroy(data);
 	}
 	
 	/// <summary>

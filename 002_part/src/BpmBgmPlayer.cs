@@ -39,7 +39,7 @@ public class BpmBgmPlayer : MonoBehaviour {
             g_instance = this;
         }
         else {
-            Destroy(g_instance);
+            Destroy(this);
         }
     }
 

@@ -89,7 +89,7 @@ public class BpmSound : MonoBehaviour {
             g_instance = this;
         }
         else {
-            Destroy(g_instance);
+            Destroy(this);
         }
     }
 

@@ -107,7 +107,7 @@ public class Command : MonoBehaviour
 		if( g_instatnce == null ) {
 			g_instatnce = this;
 		}else{
-			UnityEngine.Object.Destroy( g_instatnce );	
+			UnityEngine.Object.Destroy( this );	
 		}	
 	}
 
@@ -822,6 +822,7 @@ public class Command : MonoBehaviour
 				mng.Clear();
 			}
 		}
+		m_partsRootList.Clear();
 		GlobalActionGameTimer.clear( 0.0f );
 		m_insideCmdIndex = 0;
 		m_insideListIndex = 0;

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// 流れるコメント
@@ -22,6 +23,8 @@ public class Comment : MonoBehaviour
 	/// </summary>
 	private int last_line_index = -1;
 	private List<CommentEmitData> dataList_ = new List<CommentEmitData>();
+	// One generator for every pick, so picks made in the same moment still differ.
+	private static System.Random rand = new System.Random();
 
 	private static Comment instance = null;
 	public static Comment Instance
@@ -67,9 +70,6 @@ public class Comment : MonoBehaviour
 		if( b_danmaku ) {
 			line_num *= 2;
 		}
-		// A new unseeded Random per call is seeded from the clock, so calls close together can
-		// give the same line.
-		System.Random rand = new System.Random();
 		int line_index;
 		if( last_line_index == -1 ) {
 			// Next(n + 1) gives 0..n, so on the first call any of the n + 1 rows can be chosen.
@@ -118,14 +118,14 @@ public class Comment : MonoBehaviour
 		for( int i = 0; i < lines.Count; ++i ) {
 			CommentEmitData emit_data = new CommentEmitData();
 			string[] datas = lines[ i ].Split( ',' );
-			float emit_time = float.Parse( datas[ 0 ] );
+			float emit_time = float.Parse( datas[ 0 ], CultureInfo.InvariantCulture );
 			emit_data.EmitTime = emit_time;
 			emit_data.CommentData.Add( createCommentData( datas ) );
 
 			//同時刻のコメントはまとめる
 			while( lines.Count > i + 1 ) {
 				string[] next_datas = lines[ i + 1 ].Split( ',' );
-				float next_time = float.Parse( next_datas[ 0 ] );
+				float next_time = float.Parse( next_datas[ 0 ], CultureInfo.InvariantCulture );
 				if( emit_time == next_time ) {
 					emit_data.CommentData.Add( createCommentData( next_datas ) );
 					i++;
@@ -146,13 +146,12 @@ public class Comment : MonoBehaviour
 
 		//メッセージIDはランダムで選択
 		string[] ids = datas[ 1 ].Split( ':' );
-		System.Random rand = new System.Random();
 		string message = MessageResource.Instance.getMessage( int.Parse( ids[ rand.Next( ids.Length ) ] ) );
 
 		string[] rgb = datas[ 2 ].Split( ':' );
-		Color color = new Color( float.Parse( rgb[ 0 ] ), float.Parse( rgb[ 1 ] ), float.Parse( rgb[ 2 ] ) );
-		float size = float.Parse( datas[ 3 ] );
-		float time = float.Parse( datas[ 4 ] );
+		Color color = new Color( float.Parse( rgb[ 0 ], CultureInfo.InvariantCulture ), float.Parse( rgb[ 1 ], CultureInfo.InvariantCulture ), float.Parse( rgb[ 2 ], CultureInfo.InvariantCulture ) );
+		float size = float.Parse( datas[ 3 ], CultureInfo.InvariantCulture );
+		float time = float.Parse( datas[ 4 ], CultureInfo.InvariantCulture );
 		bool danmaku = datas[ 5 ] == "1";
 
 		data.setup( message, color, size, time, danmaku );

@@ -58,8 +58,9 @@ public class DebugMenuFileRW : DebugMenuBase
 
 	string readText()
 	{
+		// Only the first line is read. Nothing has been written before the first Write.
+		if(!File.Exists(getFilePath())) return string.Empty;
 		var stream = new StreamReader(getFilePath());
-		// Only the first line is read. A missing file makes the constructor throw.
 		var text = stream.ReadLine();
 		stream.Close();
 		return text;

@@ -27,7 +27,7 @@ public class EnterInsideEffect : MonoBehaviour {
 		m_startTime = startTime;
 		m_time = setTime;
 		
-		// Restores the pose saved in Start so a replay does not build on the last spin and shrink.
+		// Restores the pose saved in Awake so a replay does not build on the last spin and shrink.
 		gameObject.transform.localScale = m_localScale;
 		gameObject.transform.localRotation = m_localRot;
 		
@@ -35,8 +35,8 @@ public class EnterInsideEffect : MonoBehaviour {
 		iTween.ScaleTo(gameObject, iTween.Hash("x",0.8f,"y",0.8f,"time", m_time,"easetype", iTween.EaseType.linear));
 	}
 	
-	// Use this for initialization
-	void Start () {
+	// Awake runs when the object is first activated, before StartAnim.
+	void Awake () {
 		m_localScale = gameObject.transform.localScale;
 		m_localRot = gameObject.transform.localRotation;
 	}

@@ -171,7 +171,7 @@ public class LightDirection : MonoBehaviour {
 		//continue next light effect.
 		if(dataList_.Count > m_listCount+1)
 		{
-			float nextTime = dataList_[m_listCount + 1].Min;
+			float nextTime = dataList_[m_listCount + 1].Min + lastEndTime_;
 			if(GlobalActionGameTimer.timeValue + LERP_TIME <= nextTime)
 			{
 				yield return StartCoroutine(lerpDirectionLight(m_rootObj.light.color, defaultLight_.Color,

@@ -70,7 +70,7 @@ public class LightProductionLoader : LoaderBase{
 		release();
 		string fullPath = "Light/" + fileName;
 		TextAsset texAsset = Object.Instantiate(Resources.Load(fullPath,typeof(TextAsset))) as TextAsset;
-		string[] texts = texAsset.text.Split('\n');
+		string[] texts = texAsset.text.Replace("\r", "").Split('\n');
 		LightProductionData lProdData = new LightProductionData();
 		
 		int index = loadDefaulColorData(texts, ref defaultLight_);
@@ -135,6 +135,7 @@ public class LightProductionLoader : LoaderBase{
 				dataList_.Add(lpData);
 			}
 		}
+		Object.Destroy(texAsset);
 	}
 	
 	/// <summary>
@@ -181,8 +182,8 @@ public class LightProductionLoader : LoaderBase{
 			}
 		}
 		Debug.LogError("None Tag EndSpotColor");
-		// Returning 0 on a missing end tag sends the caller back to the top of the file.
-		return 0;
+		// A missing end tag ends the caller's loop at the end of the file.
+		return texts.Length;
 	}
 	
 	static int loadColorData(string[] texts, ref List<LightData> lightList, int index)
@@ -217,7 +218,7 @@ public class LightProductionLoader : LoaderBase{
 			}
 		}
 		Debug.LogError("None Tag End Prod");
-		return 0;
+		return texts.Length;
 	}
 
 }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 
 /// <summary>
@@ -34,8 +35,8 @@ public abstract class LoaderBase : MonoBehaviour
 	public static float getValueFloat( string text )
 	{
 		string value = getValueString( text );
-		// Parses using the current culture's number format.
-		return float.Parse( value );
+		// Data files write a dot as the decimal separator on every device.
+		return float.Parse( value, CultureInfo.InvariantCulture );
 	}
 
 
@@ -53,10 +54,10 @@ public abstract class LoaderBase : MonoBehaviour
 		string[] rgba = value.Split( ',' );
 		return new Color()
 				{
-						r = float.Parse( rgba[0] ),
-						g = float.Parse( rgba[1] ),
-						b = float.Parse( rgba[2] ),
-						a = float.Parse( rgba[3] ),
+						r = float.Parse( rgba[0], CultureInfo.InvariantCulture ),
+						g = float.Parse( rgba[1], CultureInfo.InvariantCulture ),
+						b = float.Parse( rgba[2], CultureInfo.InvariantCulture ),
+						a = float.Parse( rgba[3], CultureInfo.InvariantCulture ),
 				};
 	}
 

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class LyricsData
 {
@@ -22,6 +23,7 @@ public class Lyrics   {
 		
 		TextAsset texAsset = Object.Instantiate(Resources.Load(fullPath, typeof(TextAsset))) as TextAsset;
 		string fileText = texAsset.text;
+		Object.Destroy(texAsset);
 		string[] texts = fileText.Split('\n');
 		for(int i = 0; i < texts.Length; ++i)
 		{
@@ -32,7 +34,7 @@ public class Lyrics   {
 			if(index == -1) continue;
 			
 			// Entries keep file order; WordsGui shows them in that order, so times must rise.
-			float time = float.Parse(text.Substring(0,index));
+			float time = float.Parse(text.Substring(0,index), CultureInfo.InvariantCulture);
 			int id = int.Parse(text.Substring(index+1));
 			LyricsData data = new LyricsData();
 			data.Time = time;

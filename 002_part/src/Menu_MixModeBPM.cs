@@ -43,14 +43,14 @@ public class Menu_MixModeBPM : MenuBase{
 	{
 	}
 	/// <summary>
-	/// Keeps the first instance as the static one; a later instance destroys the existing one
-	/// instead of itself.
+	/// A later instance destroys the existing one and becomes the static one.
 	/// </summary>
 	void Awake(){
 		if( g_instatnce == null ){
 			g_instatnce = this;
 		}else{
 			Destroy( g_instatnce );
+			g_instatnce = this;
 		}
 	}
 	

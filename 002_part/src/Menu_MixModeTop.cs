@@ -240,9 +240,8 @@ public class Menu_MixModeTop : MenuBase
 				MyDebugLog.Log(data.m_name + ":" + data.m_defaultFlag);
 				if(data.m_defaultFlag)
 				{
-					// Color takes components in the 0..1 range, so these values are clamped rather
-					// than scaled.
-					label.color = new Color(255f,211f,0f);
+					// Color takes components in the 0..1 range.
+					label.color = new Color(255f/255f,211f/255f,0f);
 				}
 			}
 
@@ -702,6 +701,11 @@ public class Menu_MixModeTop : MenuBase
 					g_selectIndex = INVALID_SEL_ID;
 				}
 				// グリッドの再作成
+				UIDraggablePanel panel = m_panelGridObj.GetComponent<UIDraggablePanel>();
+				if(panel != null)
+				{
+					panel.verticalScrollBar = null;// 破棄する前ににNULLを入れて参照してるスクロールバーのイベント潰しておく
+				}
 				Destroy(m_panelGridObj);
 				CreateGrid();
 				// Highlights the new selection again after the grid is rebuilt.

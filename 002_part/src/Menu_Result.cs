@@ -242,6 +242,7 @@ private eDialog showingDialog_ = eDialog.Invalid;					///< 現在表示中
 		{
 		case eRank.A:
 		case eRank.S:
+		case eRank.SS:
 			seType = Sound.eSe.Voice_F_Y_00;
 			break;
 

@@ -53,18 +53,19 @@ public class MixModeSound : MonoBehaviour {
             //再生スピード変更用にオーディオソースコンポーネント記憶
             m_bgmAudio = this.gameObject.AddComponent<AudioSource>();
         } else {
-            // This destroys the registered component rather than the new duplicate.
-            Destroy(g_instatnce);
+            // A duplicate destroys itself; the registered component stays.
+            Destroy(this);
         }
     }
 
     /// <summary>
-    /// Clip loading is asynchronous. enableValue stays false until a clip arrives, and a null clip
-    /// leaves it false with the previous clip still in place.
+    /// enableValue turns false at each request and true once the clip arrives (at once for the
+    /// default clip); a null clip leaves it false with the previous clip still in place.
     /// </summary>
     public void request(bool def)
     {
         MyDebugLog.Log("request:" + def);
+        m_enable = false;
         if (def)
         {
             StartCoroutine(defaultAudioClip());
@@ -73,7 +74,6 @@ public class MixModeSound : MonoBehaviour {
         {
             ExternalAudio.Instance.requestAudioClip(MixModeParam.instance.MusicFilePath, audioClipDelegate);
         }
-        m_enable = false;
     }
 
     void audioClipDelegate(AudioClip clip)
@@ -104,9 +104,7 @@ public class MixModeSound : MonoBehaviour {
 
 		//再生開始
 		m_bgmAudio.clip = m_clip;
-        // Looping is never left to the AudioSource. The flag is only stored, and play restarts
-        // from position 0 only when a new clip is assigned.
-        m_bgmAudio.loop = false;
+        m_bgmAudio.loop = loop;
 		m_bgmAudio.Play();	
         m_loop = loop;
 
@@ -136,9 +134,10 @@ public class MixModeSound : MonoBehaviour {
         }
         else
         {
-            // Resuming calls play, which reassigns the clip. Unity resets the playback time when
-            // the clip is set, so playback may not continue from the pause point.
-            play();
+            // A paused clip plays on from the pause point with its loop setting; after stop the
+            // clip is set again and plays from the start.
+            if (m_bgmAudio.clip == m_clip) { m_bgmAudio.Play(); }
+            else { play(m_loop); }
         }
     }
 

@@ -65,6 +65,7 @@ public class MixModeVoiceLoader
 			
 			g_list.Add(param);
 		}
+		Object.Destroy(data);
 	}
 	//メモリ解放用
 	public static void clear()

@@ -93,11 +93,9 @@ public class PhaseStart : PhaseBase {
 		//
 		m_startHumansObj = (GameObject)Instantiate( Resources.Load("Models/Obj/Prefab/ActionStart_Production") );
 		if( m_startHumansObj ) {
-			// Copies m_title's local transform instead of its own, so a missing title prefab makes
-			// this throw.
-			Vector3 pos = m_title.transform.localPosition;
-			Vector3 scale = m_title.transform.localScale;
-			Quaternion rot = m_title.transform.localRotation;
+			Vector3 pos = m_startHumansObj.transform.localPosition;
+			Vector3 scale = m_startHumansObj.transform.localScale;
+			Quaternion rot = m_startHumansObj.transform.localRotation;
 			m_startHumansObj.transform.parent = actroot.transform;
 			m_startHumansObj.transform.localPosition      = pos;
 			m_startHumansObj.transform.localScale = scale;

@@ -30,7 +30,7 @@ public class ActResultRing {
 		MyDebugLog.Log( anim_name );
 		active( true );
 		m_obj.animation.Play( anim_name );
-		m_obj.SampleAnimation( m_obj.animation.clip , 0 );
+		m_obj.SampleAnimation( m_obj.animation.GetClip( anim_name ) , 0 );
 	}
 	public bool IsActive() {
 		return( m_obj.active );

@@ -323,6 +323,8 @@ public class Sound : MonoBehaviour {
 	IEnumerator stopBgmCoroutine( AudioSource source ) {
 		iTween.AudioTo( this.gameObject, iTween.Hash( "audiosource", source, "volume", 0, "time", 0.5f ) );
 		yield return new WaitForSeconds( 0.5f );
+		// A playBgm in the meantime may have started the next BGM on this source again.
+		if( source == bgm_audio [bgm_audio_index] ) yield break;
 		source.clip = null;
 		source.Stop();
 	}

@@ -143,7 +143,7 @@ public class TensionProc : MonoBehaviour {
 				TriggerComment.TensionClearLine();
 			}
 		} else {
-			if( m_value <= DOWN_LINE_VAL ) {
+			if( value <= DOWN_LINE_VAL ) {
 				m_triggerClearLineFlag = false;
 				TriggerComment.TensionDown();
 			}
@@ -158,7 +158,7 @@ public class TensionProc : MonoBehaviour {
 		m_updata = true;
 
 		// テンション増加によってMAXが増加した場合はハートを明滅
-		if( prev <= value ) {
+		if( prev < value ) {
 			GameObject root = GameObject.FindGameObjectWithTag( "ActionGuiTensionRoot" );
 			if( root ) {
 				root.animation.Play();

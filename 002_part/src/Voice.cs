@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 // 音楽に合わせて発声させる
 public class Voice : MonoBehaviour {
@@ -29,6 +30,7 @@ public class Voice : MonoBehaviour {
 	public void loadMusicVoiceData(string music_name)
 	{
 		voiceDataList_.Clear();
+		index_ = 0;
 		if (ActionManager.mixmode) {
 			if (ActionManager.mixmodeType == ActionManager.eMixModeType.ActionEdit  || ActionManager.mixmodeType == ActionManager.eMixModeType.VoiceEdit ) {
 				return;
@@ -38,7 +40,7 @@ public class Voice : MonoBehaviour {
 		}
 		
 		TextAsset textAsset = Resources.Load( "Voice/"+music_name, typeof( TextAsset ) ) as TextAsset;
-		string[] strAryAll = textAsset.text.Split( '\n' );
+		string[] strAryAll = textAsset.text.Replace( "\r", "" ).Split( '\n' );
 		for (int i = 0; i < strAryAll.Length; ++i) 
 		{
 			if(strAryAll[i].Length <= 0 ) {
@@ -47,7 +49,7 @@ public class Voice : MonoBehaviour {
 			string[] wk = strAryAll[i].Split( ',' );
 			for( int j=0; j<wk.Length; j+=2 ) {
 				VoiceData data = new VoiceData();
-				data.Time = float.Parse( wk[ j ]);
+				data.Time = float.Parse( wk[ j ], CultureInfo.InvariantCulture );
 				data.SE = (Sound.eSe)(int.Parse( wk[ j + 1 ]));
 				voiceDataList_.Add( data );
 			}
@@ -68,7 +70,7 @@ public class Voice : MonoBehaviour {
 	public void stopMusicVoice() {
 		StopAllCoroutines();
 		voiceDataList_.Clear();
-		voiceDataList_ = null;
+		voiceDataList_ = new List<VoiceData>();
 	}
 
 	// 音楽時間に合わせて発声する
