@@ -235,15 +235,15 @@ public class DebugMenu : MonoBehaviour
 		// option menu‚Ì•`‰æ
 		// --------------------
 		Rect optionArea = this.OptionMenu.Area;
-		Vector2 opetionSize = this.OptionMenu.ButtonSize;
+		Vector2 optionSize = this.OptionMenu.ButtonSize;
 
 		if (this.IsRatioConsider)
 		{
-			opetionSize = this.multiplyVec2(opetionSize, rate);
+			optionSize = this.multiplyVec2(optionSize, rate);
 			optionArea = this.multiplyRect(optionArea, rate);
 		}
 
-		this.setLayoutOption(opetionSize);
+		this.setLayoutOption(optionSize);
 
 		GUILayout.BeginArea(optionArea);
 		this.OptionMenu.scrollPos_ = GUILayout.BeginScrollView(this.OptionMenu.scrollPos_, this.Skin.scrollView);
@@ -328,9 +328,7 @@ public class DebugMenu : MonoBehaviour
 		if (this.IsRatioConsider)
 		{
 			Vector2 rate = this.getResolutionRate();
-			// Width is scaled by rate.x even though the helper is named for height. Both helpers
-			// just multiply.
-			ret = this.multiplyHeigth(ret, rate.x);
+			ret = this.multiplyWidth(ret, rate.x);
 		}
 
 		return ret;
@@ -343,7 +341,7 @@ public class DebugMenu : MonoBehaviour
 		{
 			Vector2 rate = this.getResolutionRate();
 			// Height is scaled by rate.y. With 960x640 base on 1440x960, 50 becomes 75.
-			ret = this.multiplyWidth(ret, rate.y);
+			ret = this.multiplyHeight(ret, rate.y);
 		}
 
 		return ret;
@@ -394,7 +392,7 @@ public class DebugMenu : MonoBehaviour
 		return ret;
 	}
 
-	float multiplyHeigth(float height, float rate)
+	float multiplyHeight(float height, float rate)
 	{
 		float ret = height;
 		if (this.IsRatioConsider)

@@ -214,7 +214,7 @@ public abstract class DebugMenuBase : MonoBehaviour
 		if (this.buttonInfos_[itemID].LButton)
 		{
 			// Left always sets false and right always sets true. The value is never toggled.
-			val = !true;
+			val = false;
 			ret = true;
 		}
 		else if (this.buttonInfos_[itemID].RButton)

@@ -24,7 +24,7 @@ public class DebugMenuFactory : MonoBehaviour
 	/// Field initializers read Screen before it is reliable, so Awake and Update recompute these
 	/// rects. Their width and height overshoot the screen edge, which still contains corner taps.
 	/// </summary>
-	Rect biginRect = new Rect(0, Screen.height - Length, Length, Screen.height);
+	Rect beginRect = new Rect(0, Screen.height - Length, Length, Screen.height);
 	Rect endRect = new Rect(Screen.width - Length, Screen.height - Length, Screen.width, Screen.height);
 	bool isRected_ = false;
 
@@ -61,7 +61,7 @@ public class DebugMenuFactory : MonoBehaviour
 			if (DebugMenuFactory.instance_ == null)
 			{
 				// Ž©•ª
-				this.biginRect =
+				this.beginRect =
 				new Rect(0, Screen.height - DebugMenuFactory.Length, DebugMenuFactory.Length, Screen.height);
 				this.endRect =
 				new Rect(Screen.width - DebugMenuFactory.Length, Screen.height - DebugMenuFactory.Length, Screen.width, Screen.height);
@@ -161,10 +161,10 @@ public class DebugMenuFactory : MonoBehaviour
 
 		if (Input.GetMouseButtonUp(0))
 		{
-			this.biginRect.x = 0f;
-			this.biginRect.y = Screen.height - DebugMenuFactory.Length;
-			this.biginRect.width = DebugMenuFactory.Length;
-			this.biginRect.height = Screen.height;
+			this.beginRect.x = 0f;
+			this.beginRect.y = Screen.height - DebugMenuFactory.Length;
+			this.beginRect.width = DebugMenuFactory.Length;
+			this.beginRect.height = Screen.height;
 
 			this.endRect.x = Screen.width - DebugMenuFactory.Length;
 			this.endRect.y = Screen.height - DebugMenuFactory.Length;
@@ -191,7 +191,7 @@ public class DebugMenuFactory : MonoBehaviour
 			}
 			else
 			{
-				if (this.biginRect.Contains(Input.mousePosition))
+				if (this.beginRect.Contains(Input.mousePosition))
 				{
 					this.isRected_ = true;
 				}
