@@ -58,7 +58,7 @@ public class Character
 		m_obj.animation.wrapMode = WrapMode.Loop;
 	}
 	//playIdleAnimのイーズアウト用(終了用)
-	public void endPlayIdelAnim()
+	public void endPlayIdleAnim()
 	{
 		string idleName = "stand_idle";
 
@@ -246,13 +246,13 @@ public class ActionCharacter : MonoBehaviour {
 				m_cmdIndex = 0;
 			}
 		}else{
-			//endPlayIdelAnim
+			//endPlayIdleAnim
 			for(int i = m_listChara.Count - 1; i >= 0; i--){
 				if(m_listChara[i].isPlayActionAnim())
 				{
 					break;
 				}
-				m_listChara[i].endPlayIdelAnim();
+				m_listChara[i].endPlayIdleAnim();
 			}
 		}
 		

@@ -122,7 +122,7 @@ public class BpmSound : MonoBehaviour {
         }
 
         // SE操作
-        float bpm = 60f / m_bpm;
+        float beatInterval = 60f / m_bpm;
         float playTime = Time.time - m_startTime;
         if(playTime >= m_time) {
             if(m_beatsCount == 0) {
@@ -139,7 +139,7 @@ public class BpmSound : MonoBehaviour {
                 Menu_MixModeBPM.instance.BpmAddEffect();
             }
 
-            m_time += bpm;
+            m_time += beatInterval;
         }
 
 	}

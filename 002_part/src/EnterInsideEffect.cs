@@ -16,8 +16,8 @@ public class EnterInsideEffect : MonoBehaviour {
 	/// setTime 1.5 this turns true at 11.5.
 	/// </summary>
 	public bool IsDestroy() {
-		float endTime = (GlobalActionGameTimer.timeValue - m_startTime);
-		if(endTime >= m_time) return true;
+		float elapsedTime = (GlobalActionGameTimer.timeValue - m_startTime);
+		if(elapsedTime >= m_time) return true;
 		
 		return false;
 	}

@@ -6,12 +6,12 @@ public class LabelTimeConv {
 			return;
 		}
 		
-		int sec  = (int)time / 60;
-		int min = (int)time % 60;
+		int min  = (int)time / 60;
+		int sec = (int)time % 60;
 		int digit = (int)time;
 		float digit_float = time - digit;
-		digit_float += min;
-		string str = string.Format( "{0:00}:{1:00.00}", sec, digit_float );
+		digit_float += sec;
+		string str = string.Format( "{0:00}:{1:00.00}", min, digit_float );
 		label.text = str;
 	}
 }

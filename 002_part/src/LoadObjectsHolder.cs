@@ -45,12 +45,12 @@ public class LoadObjectsHolder : MonoBehaviour {
 		{
 			UIButton[]	components = gameObject.GetComponentsInChildren<UIButton>();
 			foreach(UIButton cmp in components) {
-				UIButtonMessage neko = cmp.gameObject.GetComponent<UIButtonMessage>();
-				if (neko == null) {
-					neko = cmp.gameObject.AddComponent<UIButtonMessage>();
+				UIButtonMessage buttonMessage = cmp.gameObject.GetComponent<UIButtonMessage>();
+				if (buttonMessage == null) {
+					buttonMessage = cmp.gameObject.AddComponent<UIButtonMessage>();
 				}
-				neko.target = this.gameObject;
-				neko.functionName = "button";
+				buttonMessage.target = this.gameObject;
+				buttonMessage.functionName = "button";
 			}
 		}
 

@@ -10,10 +10,10 @@ public abstract class LoaderBase : MonoBehaviour
 
 	public static string getTag( string text )
 	{
-		int tsCode = text.IndexOf( "[" ) + 1;
-		int tsCode2 = text.IndexOf( "]" );
+		int tagStart = text.IndexOf( "[" ) + 1;
+		int tagEnd = text.IndexOf( "]" );
 		// Text between the first "[" and first "]"; a line without "]" makes Substring throw.
-		string tag = text.Substring( tsCode, tsCode2 - tsCode );
+		string tag = text.Substring( tagStart, tagEnd - tagStart );
 		return tag;
 	}
 	
@@ -21,8 +21,8 @@ public abstract class LoaderBase : MonoBehaviour
 	public static string getValueString( string text )
 	{
 		// Everything after the first "]"; a trailing '\r' stays in the value.
-		int tsCode = text.IndexOf( "]" ) + 1;
-		string value = text.Substring( tsCode, text.Length - tsCode );
+		int valueStart = text.IndexOf( "]" ) + 1;
+		string value = text.Substring( valueStart, text.Length - valueStart );
 		return value;
 	}
 

@@ -86,10 +86,10 @@ public class Menu_MixModeBPM : MenuBase{
 			editSelect.AddComponent<BpmSound>();
 		
 			// ファイル名設定
-			UILabel[] buttons = editSelect.GetComponentsInChildren<UILabel>();
-			for( int i=0; i< buttons.Length; i++ ){
-				if( buttons[i].name == "Label_music_filename" ){
-					buttons[i].text = MixModeParam.instance.MusicFileName;
+			UILabel[] labels = editSelect.GetComponentsInChildren<UILabel>();
+			for( int i=0; i< labels.Length; i++ ){
+				if( labels[i].name == "Label_music_filename" ){
+					labels[i].text = MixModeParam.instance.MusicFileName;
 					break;
 				}
 			}

@@ -29,7 +29,7 @@ public class Menu_MixModeEditVoice : MenuBase
 	
 	private GameObject m_editRootObj;	//!< 編集ボタン群
 	private GameObject m_pageRootObj;	//!< ページボタン群
-	private UILabel m_pageCountOLabel;	//!< ページ数のラベル
+	private UILabel m_pageCountLabel;	//!< ページ数のラベル
 	
 	private bool m_end;	//!< 終了か
 	private bool m_endDialog;   //!<終了か
@@ -128,7 +128,7 @@ public class Menu_MixModeEditVoice : MenuBase
 			{
 				if(label.name == "Label_page_count")
 				{
-					m_pageCountOLabel = label;
+					m_pageCountLabel = label;
 					break;
 				}
 			}
@@ -232,11 +232,11 @@ public class Menu_MixModeEditVoice : MenuBase
 			m_pageIndex = 0;
 		}
 		// ページ数変更
-		if(m_pageCountOLabel)
+		if(m_pageCountLabel)
 		{
 			// The page label is 1-based.
 			int iPage = m_pageIndex + 1;
-			m_pageCountOLabel.text = iPage.ToString();
+			m_pageCountLabel.text = iPage.ToString();
 		}
 		
 		// 適用

@@ -425,7 +425,7 @@ public class Menu_MixModeTop : MenuBase
 			case "Button_back":
 			{
 				playCancelSE();
-				MixModeSound.destoryInstance();
+				MixModeSound.destroyInstance();
 				MixModeVoiceLoader.clear();
 				yield return CoroutinePlayer.Instance.StartCoroutine(startNextMenu(eMenu.Top));
 			}

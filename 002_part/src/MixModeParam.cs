@@ -35,7 +35,7 @@ public class MixModeParam
         /// </summary>
         public int m_bpmValue = 100;
         bool m_defaultFlag;
-        bool m_actionFalg;
+        bool m_actionFlag;
         bool m_infoFlag;
         bool m_bpmFlag;
         //===============
@@ -96,8 +96,8 @@ public class MixModeParam
             get { return m_defaultFlag; }
         }
         public bool actionSettingFlag {
-            set { m_actionFalg = value; }
-            get { return m_actionFalg; }
+            set { m_actionFlag = value; }
+            get { return m_actionFlag; }
         }
         public bool infoSettingFlag {
             set { m_infoFlag = value; }
@@ -118,7 +118,7 @@ public class MixModeParam
         /// name is Base64 encoded on disk.
         /// </summary>
         public void flagClear() {
-            m_defaultFlag = m_actionFalg = m_infoFlag = m_bpmFlag = false;
+            m_defaultFlag = m_actionFlag = m_infoFlag = m_bpmFlag = false;
         }
     }
 
@@ -590,16 +590,16 @@ public class MixModeParam
     /// which encode to "QQA=". Null and empty input are returned unchanged, so they round-trip
     /// through CovUnicode.
     /// </summary>
-    string CovBase64(string shift_jis)
+    string CovBase64(string text)
     {
-        MyDebugLog.Log("CovBase64:" + shift_jis);
-        if (shift_jis == string.Empty || shift_jis == null)
+        MyDebugLog.Log("CovBase64:" + text);
+        if (text == string.Empty || text == null)
         {
-            return shift_jis;
+            return text;
         }
         // Base64 can contain '/', so when a file name is built from this output the '/' acts as a
         // directory separator.
-        return System.Convert.ToBase64String(System.Text.Encoding.Unicode.GetBytes(shift_jis));
+        return System.Convert.ToBase64String(System.Text.Encoding.Unicode.GetBytes(text));
     }
     
     string CovUnicode(string base64)

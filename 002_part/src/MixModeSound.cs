@@ -18,7 +18,7 @@ public class MixModeSound : MonoBehaviour {
             g_rootObj.AddComponent<MixModeSound>();
         }
     }
-    public static void destoryInstance() {
+    public static void destroyInstance() {
         if (g_rootObj) {
             Destroy(g_rootObj);
         }

@@ -49,14 +49,14 @@ public class MixModeVoiceLoader
 			string button_name = line.Substring(pos);
 			// Each carriage return is turned into a newline, so a trailing "\r" becomes a trailing
 			// "\n".
-			string[] for0Lest = button_name.Split('\r');
-			if(for0Lest.Length > 0)
+			string[] parts = button_name.Split('\r');
+			if(parts.Length > 0)
 			{
 			 button_name= "";
-				for(int i = 0; i<for0Lest.Length; i++)
+				for(int i = 0; i<parts.Length; i++)
 				{
-					button_name += for0Lest[i];
-					if(i < for0Lest.Length-1)
+					button_name += parts[i];
+					if(i < parts.Length-1)
 						button_name+="\n";
 				}
 			}

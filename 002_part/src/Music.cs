@@ -3,7 +3,7 @@ using UnityEngine;
 public class Music
 {
 	// メッセージリソースID
-	private const int MusicMagID = 19001;
+	private const int MusicMsgID = 19001;
 	
 	public static string getMusicFileName(eMusic key)
 	{
@@ -30,7 +30,7 @@ public class Music
 	{
 		// The message id is 19001 plus the enum value, so the order of eMusic must match the
 		// message resource order.
-		string str = MessageResource.Instance.getMessage(MusicMagID+(int)key);
+		string str = MessageResource.Instance.getMessage(MusicMsgID+(int)key);
 	
 		return str;
 	}

@@ -7,7 +7,7 @@ public class SaveDataStrings
 {
     // App
     private const string PaymentDataSoundPrefixName = "PD_Sound";
-    private const string FalgDataInfoPrefixName = "FD_Info";
+    private const string FlagDataInfoPrefixName = "FD_Info";
     // Level
     private const string LevelDataScorePrefixName = "LD_Score";
     private const string LevelDataComboPrefixName = "LD_Combo";
@@ -35,11 +35,11 @@ public class SaveDataStrings
         return PaymentDataSoundPrefixName + id.ToString("D3");
     }
 
-    public static string getFalgDataInfoPrefixName(int version)
+    public static string getFlagDataInfoPrefixName(int version)
     {
         // The key depends on the app version, so version 2 uses FD_Info2 and the flag reads as
         // unset again after a version bump.
-        return FalgDataInfoPrefixName + version.ToString();
+        return FlagDataInfoPrefixName + version.ToString();
     }
 
     /// <summary>

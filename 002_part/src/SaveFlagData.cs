@@ -17,7 +17,7 @@ public class SaveFlagData
     {
         string prefixName = string.Empty;
         version_ = version;
-        prefixName = SaveDataStrings.getFalgDataInfoPrefixName(version_);
+        prefixName = SaveDataStrings.getFlagDataInfoPrefixName(version_);
         // Loads the flag from the key for the current version only.
         bitmap_.setFlg((int)eBit.Info, SaveData.getBool(prefixName));
     }
@@ -28,7 +28,7 @@ public class SaveFlagData
     public void saveInfoFlag(bool bLook)
     {
         bitmap_.setFlg((int)eBit.Info, bLook);
-        string prefixName = SaveDataStrings.getFalgDataInfoPrefixName(version_);
+        string prefixName = SaveDataStrings.getFlagDataInfoPrefixName(version_);
         SaveData.saveBool(prefixName, bLook);
     }
 }

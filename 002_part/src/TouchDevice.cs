@@ -112,8 +112,8 @@ public class TouchDevice {
 				}
 				else
 				{
-					float dep = Mathf.Atan2(dist.y, dist.x);
-					float deg = dep * Mathf.Rad2Deg;
+					float rad = Mathf.Atan2(dist.y, dist.x);
+					float deg = rad * Mathf.Rad2Deg;
 					// Atan2 returns -180 to 180. This shifts it to 0 to 360, so -90 becomes 270
 					// (Up).
 					if(deg < 0) {

@@ -64,7 +64,7 @@ public class TriggerSE {
 	}
 
 	// ------------------------------------- ˆ—
-	public static void CallPrevAciton( eAct act ) {
+	public static void CallPrevAction( eAct act ) {
 	}
 	
 	public static void Action( eAct act ) {
