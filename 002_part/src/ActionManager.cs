@@ -28,7 +28,7 @@ public class ActionManager : MonoBehaviour
 		eLevel level=eLevel.Invalid;
 		// DataBase may be absent, for example when the scene is started on its own; then the
 		// defaults above stand and the fallback below applies.
-		if((UnityEngine.Object)DataBase.instance){
+		if(DataBase.instance){
 			load_filename=DataBase.instance.musicInfo.soundName;
 			level=DataBase.instance.musicInfo.level;
 			type=DataBase.instance.musicInfo.musicType;
@@ -242,7 +242,7 @@ public class ActionManager : MonoBehaviour
 		
 		// The ring flash plays only on a touch-down during the Action phase, and only when the
 		// message option is not Off.
-		if((UnityEngine.Object)ActionPhaseMng.instatnce
+		if(ActionPhaseMng.instatnce
 			&&result == TouchDevice.eResult.Down
 			&&ActionPhaseMng.instatnce.Type()==PhaseBase.Kind.Action){
 			//リングエフェクト
@@ -640,7 +640,7 @@ public class ActionManager : MonoBehaviour
 		get{
 			// The BGM enum is offset by 4 from the music type, so music type 0 maps to BGM entry
 			// 4.
-			return (Sound.eBgm)(selectIndex+4);
+			return (Sound.eBgm)(selectIndex+(int)Sound.eBgm.BGM_ACT_000);
 		}
 	}
 	

@@ -109,7 +109,7 @@ public class ActionPhaseMng : MonoBehaviour
 			return;
 		}
 		
-		PhaseBase phase = m_phase[(int)cur];
+		PhaseBase phase = m_phase[cur];
 		if(phase)
 		{
 			phase.updata();
@@ -134,7 +134,7 @@ public class ActionPhaseMng : MonoBehaviour
 		if(m_currentPhaseKind != PhaseBase.Kind.Invalid)
 		{
 			int cur = (int)m_currentPhaseKind;
-			PhaseBase currentPhase = this.m_phase[(int)cur];
+			PhaseBase currentPhase = this.m_phase[cur];
 			if(currentPhase)
 			{
 				return currentPhase.GetKind();

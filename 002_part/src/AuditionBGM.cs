@@ -52,7 +52,7 @@ public class AuditionBGM : MonoBehaviour {
         }
 
         // 再生
-        Sound.eBgm bgm = (Sound.eBgm)(4 + (int)music);
+        Sound.eBgm bgm = (Sound.eBgm)((int)Sound.eBgm.BGM_ACT_000 + (int)music);
         Sound.Instance.playBgm(bgm, true);
         int index = (int)music - 1;     // -1して合わせる 秒で管理
         Sound.Instance.setBGMTime(LoopTimes[index].Bigin);

@@ -90,7 +90,7 @@ public class Combo : MonoBehaviour
 		}
 		
 		// The label and animation are refreshed at most once per frame, however many times Add or
-		// Creal ran.
+		// Clear ran.
 		if(m_updata==true){
 			
 			//更新
@@ -114,7 +114,7 @@ public class Combo : MonoBehaviour
 	/**@brief クリ
 	 * 		ReplayData.Actionからのみ飛んでくる
 	 */
-	public void Creal()
+	public void Clear()
 	{
 		// In debug mode misses are ignored, so the combo is never reset.
 		if(m_debugMode){
@@ -130,7 +130,7 @@ public class Combo : MonoBehaviour
 		m_comboObj.transform.localPosition=m_localPoint;
 		
 		//CyalumeColorフラッシュ
-		CyalumeColor.Instance.setColor(0);
+		CyalumeColor.Instance.setColor(CyalumeColor.Blue);
 	}
 
 	//--------------------------------------------------
@@ -155,11 +155,11 @@ public class Combo : MonoBehaviour
 		//CyalumeColorフラッシュ
 		if( m_num >= 40 )
 		{
-			CyalumeColor.Instance.setColor(2);
+			CyalumeColor.Instance.setColor(CyalumeColor.Orange);
 		}
 		else if( m_num >= 20 )
 		{
-			CyalumeColor.Instance.setColor(1);
+			CyalumeColor.Instance.setColor(CyalumeColor.Green);
 		}
 		m_updata = true;
 	}

@@ -80,7 +80,7 @@ public class Command : MonoBehaviour
 	/// Indexed by the int value of ActionTypes.Result, so the load order in Start (miss, bad, good,
 	/// great) must match that enum.
 	/// </summary>
-	private GameObject[] m_result = new GameObject[ 4 ];
+	private GameObject[] m_result = new GameObject[ (int)ActionTypes.Result.Max ];
 
 	private GameObject	m_flashObj;
 	private GameObject	m_ringRoot;
@@ -163,7 +163,7 @@ public class Command : MonoBehaviour
 
 		//Iconチェック
 		for( int i = m_listObj.Count - 1; i >= 0; --i ) {
-			if( m_listObj[ i ].IsTouchGraetRange() ) {
+			if( m_listObj[ i ].IsTouchGreatRange() ) {
 				Vector3 pos = m_flashObj.transform.localPosition;
 				Vector3 siz = m_flashObj.transform.localScale;
 				m_flashObj.transform.parent = m_ringRoot.transform;
@@ -489,7 +489,7 @@ public class Command : MonoBehaviour
 		}
 
 		bool success = true;
-		if( insitant_param.IsTouchGraetRange() || m_DebugAllGreat )
+		if( insitant_param.IsTouchGreatRange() || m_DebugAllGreat )
 		{
 			resultGreatParam( index );
 		}else if( insitant_param.IsTouchGoodRange() || m_DebugAllGood ){
@@ -539,7 +539,7 @@ public class Command : MonoBehaviour
 		}
 
 		//バットコマ
-		if( insitant_param.IsTouchGraetRange() || insitant_param.IsTouchGoodRange() ){
+		if( insitant_param.IsTouchGreatRange() || insitant_param.IsTouchGoodRange() ){
 			return false;
 		}
 
@@ -677,8 +677,8 @@ public class Command : MonoBehaviour
 
 			//コメントメッセージ
 			TriggerComment.CommandResultMiss( m_combo.missNumValue );
-			// Miss count is reported before Creal resets the combo.
-			m_combo.Creal();
+			// Miss count is reported before Clear resets the combo.
+			m_combo.Clear();
 		}
 	}
 
@@ -709,7 +709,7 @@ public class Command : MonoBehaviour
 
 		if( m_combo ) {
 			//コメントメッセージ
-			m_combo.Creal();
+			m_combo.Clear();
 			TriggerComment.CommandResultMiss( m_combo.missNumValue );
 		}
 	}

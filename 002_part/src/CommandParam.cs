@@ -194,7 +194,7 @@ public class CommandParam
 		// REDデバッグカラー
 		if ( debug_color && m_result == ActionTypes.Result.None)
 		{
-			if ( IsTouchGraetRange() )				// Great判定内なら
+			if ( IsTouchGreatRange() )				// Great判定内なら
 			{
 				m_sprite.color = new Color(1.0f, 0.0f , 0.0f, m_sprite.color.a);
 			}
@@ -219,7 +219,7 @@ public class CommandParam
 	/**@brief カラー更新
 	 */
 	void updateColor(){
-		if(IsTouchGraetRange()){
+		if(IsTouchGreatRange()){
 			m_state=eRangeState.Great;
 		}else if(IsTouchGoodRange()){
 			m_state=eRangeState.Good;
@@ -369,7 +369,7 @@ public class CommandParam
 		return false;
 	}
 	
-	public bool IsTouchGraetRange()
+	public bool IsTouchGreatRange()
 	{
 		if ( GlobalActionGameTimer.timeValue > MinRankAValue && GlobalActionGameTimer.timeValue < MaxRankAValue )
 			return true;

@@ -87,8 +87,7 @@ public class DebugMenuFileRW : DebugMenuBase
 
 	string getFilePath()
 	{
-		// The name is repeated as a literal here instead of using FileName.
-		return getDocumentsPath()+"/DebugMenuRW.txt";
+		return getDocumentsPath()+"/"+FileName;
 	}
 
 	string getDocumentsPath()

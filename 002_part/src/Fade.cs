@@ -31,7 +31,7 @@ public class Fade : MonoBehaviour {
 		if( instance_ == null ) {
 			instance_ = this;
 			DontDestroyOnLoad( this );
-			UITexture texture = this.gameObject.GetComponentInChildren<UITexture>() as UITexture;
+			UITexture texture = this.gameObject.GetComponentInChildren<UITexture>();
 			fadeMaterial_ = texture.material;
 			fadeObject_ = texture.gameObject;
 

@@ -68,7 +68,7 @@ public class LightProductionLoader : LoaderBase{
 	public static void load(string fileName)
 	{
 		release();
-		string fullPath = "Light/" + fileName;
+		string fullPath = ResourcePath + fileName;
 		TextAsset texAsset = Object.Instantiate(Resources.Load(fullPath,typeof(TextAsset))) as TextAsset;
 		string[] texts = texAsset.text.Replace("\r", "").Split('\n');
 		LightProductionData lProdData = new LightProductionData();

@@ -28,7 +28,7 @@ public class Menu_MixModeEditVoiceSetting : MenuBase
     {
         // The item prefab is kept as a raw resource and instantiated once per voice row. It is not
         // in the loadObject list, so it has no LoadPrefab slot.
-        m_resouceItem = Resources.Load("Prefab/Panel_mixmode_voice_set_item") as Object;
+        m_resouceItem = Resources.Load("Prefab/Panel_mixmode_voice_set_item");
         string[] list = new string[] { "Prefab/Panel_mixmode_voice_set", 
 										"Prefab/Panel_mixmode_voice_over_dialog",
         };
@@ -170,15 +170,13 @@ public class Menu_MixModeEditVoiceSetting : MenuBase
                 }
             }
         }
-        // EnableFixButton(true) shows the grey-out sprite and dims the label, so "true" here means
-        // the fix button looks disabled when nothing is selected.
         if (MixModeParam.instance.voiceData.Num() <= 0)
         {
-            EnableFixButton(true);
+            DisableFixButton(true);
         }
         else
         {
-            EnableFixButton(false);
+            DisableFixButton(false);
         }
 
         //ここでファイル書き込みします。
@@ -263,7 +261,7 @@ public class Menu_MixModeEditVoiceSetting : MenuBase
                     }
                 }
                 MixModeParam.instance.voiceData.clear(); //「オールクリア」が押された場合は全て消す
-                EnableFixButton(true);
+                DisableFixButton(true);
                 if (m_voiceCountLabel)
                 {
                     m_voiceCountLabel.text = MixModeParam.instance.voiceData.Num().ToString();
@@ -361,11 +359,11 @@ public class Menu_MixModeEditVoiceSetting : MenuBase
 
                     if (MixModeParam.instance.voiceData.Num() <= 0)
                     {
-                        EnableFixButton(true);
+                        DisableFixButton(true);
                     }
                     else
                     {
-                        EnableFixButton(false);
+                        DisableFixButton(false);
                     }
                     if (m_voiceCountLabel)
                     {
@@ -377,20 +375,20 @@ public class Menu_MixModeEditVoiceSetting : MenuBase
         yield break;
     }
 
-    void EnableFixButton(bool enable)
+    void DisableFixButton(bool disable)
     {
         if (m_buttonFixLabel == null || m_buttonFixSprite == null)
         {
             return;
         }
-        m_buttonFixSprite.gameObject.SetActiveRecursively(enable);
+        m_buttonFixSprite.gameObject.SetActiveRecursively(disable);
 
         // Converts 0–255 channel values to Unity's 0–1 range. 122 × (1/255) ≈ 0.478 gives a mid
         // grey for the disabled look.
-        float fSetDepsString = (1.0f / 255.0f);
-        if (enable)
+        float fColorRate = (1.0f / 255.0f);
+        if (disable)
         {
-            m_buttonFixLabel.color = new Color(fSetDepsString * 122, fSetDepsString * 122, fSetDepsString * 122);
+            m_buttonFixLabel.color = new Color(fColorRate * 122, fColorRate * 122, fColorRate * 122);
         }
         else
         {

@@ -45,7 +45,7 @@ public class Menu_MixModeInfo : MenuBase
 	{
 		//次のページに表示する値をセットします。
 		page_ = Mathf.Clamp(++page_, 0, MAX_PAGE);
-		if (page_ < 3)
+		if (page_ < MAX_PAGE)
 		{
 			string text = msgRes_.getMessage(messages[page_]);
 			

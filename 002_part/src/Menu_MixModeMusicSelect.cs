@@ -48,8 +48,8 @@ public class Menu_MixModeMusicSelect : MenuBase
     public override void load()
     {
 		MyDebugLog.Log("Menu_MixModeMusicSelect load");
-		m_resouceGrid         = Resources.Load("Prefab/Panel_mixmode_musicSelect_Grid") as Object;
-        m_gridItem            = Resources.Load("Prefab/Panel_mixmode_musicSelect_Grid_item") as Object;
+		m_resouceGrid         = Resources.Load("Prefab/Panel_mixmode_musicSelect_Grid");
+        m_gridItem            = Resources.Load("Prefab/Panel_mixmode_musicSelect_Grid_item");
         string[] list = new string[] { "Prefab/Panel_mixmode_musicSelect", 
 											"Prefab/Panel_mixmode_selectFileCreate_dialog",
 											"Prefab/Panel_mixmode_no_mp3_dialog",

@@ -100,7 +100,7 @@ private eDialog showingDialog_ = eDialog.Invalid;					///< 現在表示中
 		{
 			// Score, combo and rank are overwritten together on a higher score, or when the stored
 			// rank is still 0, so the first play of a level always saves its record.
-			if( levelData_.getScore() < resultInfo.scoreValue ||  ( int )levelData_.getRank() == 0 ) 		// 1つでも大きかったら
+			if( levelData_.getScore() < resultInfo.scoreValue ||  levelData_.getRank() == eRank.Invalid ) 		// 1つでも大きかったら
 			{
 				levelData_.saveCombo ( resultInfo.maxComboValue );
 				levelData_.saveRank ( resultInfo.rankValue );
@@ -981,10 +981,10 @@ private eDialog showingDialog_ = eDialog.Invalid;					///< 現在表示中
 
 		System.Random random = new System.Random();
 
-		int startIndex = 82;
+		int commentNum = 82;
 
 		// Picks one of 82 random comment messages, with ids 11001 to 11082.
-		int selectIndex = 11001 + random.Next ( startIndex );
+		int selectIndex = 11001 + random.Next ( commentNum );
 
 		scoreLabel += resource.getMessage( selectIndex );
 		scoreLabel += Environment.NewLine;
@@ -1036,9 +1036,7 @@ private eDialog showingDialog_ = eDialog.Invalid;					///< 現在表示中
 			return 10;
 		}
 
-		int a = scoreRate / 10 + 1;
-
-		return a;
+		return scoreRate / 10 + 1;
 	}
 
 

@@ -113,8 +113,8 @@ public class TensionProc : MonoBehaviour {
 	// パラメータ増減用要処理
 	private void Add( float v ) {
 
-		int max = 100;
-		int min = 0;
+		int max = (int)MAX_VALUE;
+		int min = (int)MIN_VALUE;
 
 		int prev = (int)m_value;
 		int value = (int)m_value;
