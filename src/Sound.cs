@@ -190,6 +190,7 @@ public class Sound : MonoBehaviour {
 
 	public AudioClip[] bgm_clip;
 	int bgm_audio_index;
+	int[] bgm_play_count = new int[BGM_SOURCE_NUM];
 	public AudioClip[] se_clip;
 	AudioSource[] bgm_audio = new AudioSource[BGM_SOURCE_NUM];
 	AudioSource[] se_audio = new AudioSource[SE_SOURCE_NUM];
@@ -298,6 +299,7 @@ public class Sound : MonoBehaviour {
 
 	public float playBgm(eBgm num, bool b_loop) {
 		stopBgm();
+		bgm_play_count [bgm_audio_index]++;
 		bgm_audio [bgm_audio_index].clip = bgm_clip [(int)num];
 		bgm_audio [bgm_audio_index].volume = 1.0f;
 		bgm_audio [bgm_audio_index].loop = b_loop;
@@ -315,16 +317,18 @@ public class Sound : MonoBehaviour {
 
 	public void stopBgm() {
 		if (bgm_audio [bgm_audio_index].isPlaying) {
-			StartCoroutine(stopBgmCoroutine(bgm_audio[bgm_audio_index]));
+			StartCoroutine(stopBgmCoroutine(bgm_audio_index));
 			bgm_audio_index = (bgm_audio_index+1)%BGM_SOURCE_NUM;
 		}
 	}
 
-	IEnumerator stopBgmCoroutine( AudioSource source ) {
+	IEnumerator stopBgmCoroutine( int index ) {
+		AudioSource source = bgm_audio [index];
+		int play_count = bgm_play_count [index];
 		iTween.AudioTo( this.gameObject, iTween.Hash( "audiosource", source, "volume", 0, "time", 0.5f ) );
 		yield return new WaitForSeconds( 0.5f );
-		// A playBgm in the meantime may have started the next BGM on this source again.
-		if( source == bgm_audio [bgm_audio_index] ) yield break;
+		// A playBgm in the meantime may have started the next BGM on this source.
+		if( play_count != bgm_play_count [index] ) yield break;
 		source.clip = null;
 		source.Stop();
 	}

@@ -29,4 +29,18 @@ public class MenuTests
 		PlayerLoop.Run(1.0f);
 		Assert.Contains(Sound.Instance.GetComponents<AudioSource>(), s => s.isPlaying && s.clip.name == Sound.eBgm.BGM003.ToString());
 	}
+
+	[Fact]
+	public void BgmStoppedWhileTheLastFadesStopsBoth()
+	{
+		Scene.Boot();
+		Sound.Instance.playBgm(Sound.eBgm.BGM001, true);
+		PlayerLoop.Run(1.0f);
+		Sound.Instance.playBgm(Sound.eBgm.BGM002, true);
+		PlayerLoop.Step();
+		Sound.Instance.stopBgm();
+		PlayerLoop.Run(1.0f);
+		Assert.False(Sound.Instance.isPlayingBgm());
+		Assert.DoesNotContain(Sound.Instance.GetComponents<AudioSource>(), s => s.isPlaying && s.clip != null && s.clip.name.StartsWith("BGM"));
+	}
 }
