@@ -8,8 +8,9 @@ namespace UnityEngine
 {
 	public static class PlayerLoop
 	{
-		// One frame of 1/60 s: Start, Update, coroutines, LateUpdate, OnGUI, WaitForEndOfFrame, then
-		// the objects marked by Destroy go and the one-frame input is cleared.
+		// One frame of 1/60 s: Start, Update, coroutines, LateUpdate; the objects marked by Destroy so
+		// far go before the frame is drawn, as in Unity; OnGUI, WaitForEndOfFrame, then the objects
+		// marked since go and the one-frame input is cleared.
 		public static void Step()
 		{
 			Time.Advance();
@@ -20,6 +21,7 @@ namespace UnityEngine
 			Coroutine.ResumeAll(false);
 			Coroutine.Phase(2);
 			Call("LateUpdate");
+			Object.DestroyPending();
 			Call("OnGUI");
 			Coroutine.Phase(3);
 			Coroutine.ResumeAll(true);
